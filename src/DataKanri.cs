@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DataKanri : Kyouyuu<DataKanri> {
+	// Use this for initialization
+	void Awake () {
+		// Keeps this object alive across scene loads.
+		DontDestroyOnLoad(this);
+	}
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class YSSaveList {
+	public string[] henDateKey;
+	public string[] henDateVal;
+}
