@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class DataKanri : Kyouyuu<DataKanri> {
+	public bool isPDAct;
 	// Use this for initialization
 	void Awake () {
 		// Keeps this object alive across scene loads.

@@ -139,6 +139,7 @@ public class YSPasa
             if (od.isSub) //chandedからもどる
             {
                 ysm.Meirei("＃ねくすと＝" + od.preText);
+                ysm.isnext = false;
                 od.line = od.preline + 1;
                 od.nowtext = od.preText;
                 od.isSub = false;
