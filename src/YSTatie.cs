@@ -155,28 +155,28 @@ public class YSTatie
 					return;
 				case "％さぶりみなる":
 					Saburi(NameToPass(parm[1]));
-					break;
+					return;
 				case "％みぎ":
 					NameTo(parm[1],3);
-					break;
+					return;
 				case "％ひだり":
 					NameTo(parm[1],2);
-					break;
+					return;
 				case "％なか":
 					NameTo(parm[1],1);
-					break;
+					return;
 				case "％かんかく":
 					TatieKankaku(parm[1]);
 					od.saveMeirei[od.M_KANKAKU] = instr;
-					break;
+					return;
 				case "％ふぇーどからー":
 					SeniColor(parm[1]);
 					od.saveMeirei[od.M_FEEDO_COLOR] = instr;
-					break;
+					return;
 				case "％かさねとうか":
 					KasaneTouka(parm[1]);
 					od.saveMeirei[od.M_KASANE_TOUKA] = instr;
-					break;
+					return;
 			}
 		}
 		else if (parm.Length != 2)

@@ -36,10 +36,15 @@ public static class Scene
         Host.Build("novel", "Text/test.txt");
     }
 
-    /// <summary>Runs commands, then frames until the letters are all shown.</summary>
+    /// <summary>Runs each command once the letters are all shown, and waits for them again.</summary>
     public static void Do(params string[] commands)
     {
-        foreach (string c in commands) Host.Do(c);
+        Typed();
+        foreach (string c in commands) { Host.Do(c); Typed(); }
+    }
+
+    static void Typed()
+    {
         for (int i = 0; i < 100 && od != null && od.IsMesseging; i++) Engine.RunFor(0.05f);
     }
 
