@@ -51,7 +51,11 @@ public static class Host
 
     static void Novel(string scriptPath)
     {
-        var od = Make<ObjectDatas>("ObjectDatas", null);
+        // The scene's other scripts start before ObjectDatas runs the first line.
+        var go = new GameObject("ObjectDatas");
+        go.AddComponent<YSCamera>(); go.AddComponent<YSMenue>(); go.AddComponent<YSSave>();
+        go.AddComponent<YSText>(); go.AddComponent<DataKanri>(); go.AddComponent<CodeTests>();
+        var od = go.AddComponent<ObjectDatas>();
         for (int i = 0; i < 3; i++) od.gameObject.AddComponent<AudioSource>();
         od.gameObject.AddComponent<VideoPlayer>();
         string full = Path.GetFullPath(scriptPath);
@@ -116,9 +120,6 @@ public static class Host
         od.seni = Make<Image>("seni", main);
         od.seni.color = Color.clear;
 
-        var go = od.gameObject;
-        go.AddComponent<YSCamera>(); go.AddComponent<YSMenue>(); go.AddComponent<YSSave>();
-        go.AddComponent<YSText>(); go.AddComponent<DataKanri>(); go.AddComponent<CodeTests>();
     }
 
     static Text GetComponentInChildren(this Component c) => c.transform.GetChild(0).GetComponent<Text>();
