@@ -32,7 +32,7 @@ public static class Scene
     {
         Folder(keepPrefs);
         File.WriteAllText("Text/test.txt", script);
-        foreach (var f in files) File.WriteAllText(f.path, f.text);
+        foreach (var f in files) { Directory.CreateDirectory(Path.GetDirectoryName(f.path)); File.WriteAllText(f.path, f.text); }
         Host.Build("novel", "Text/test.txt");
     }
 
