@@ -83,9 +83,9 @@ public static class Host
         for (int i = 0; i < 5; i++)
         {
             s[i] = MakeButton("sentaku" + (i + 1), "sentakuT" + (i + 1), od.sentakuPanel);
-            t[i] = s[i].GetComponentInChildren();
+            t[i] = s[i].ChildText();
             st[i] = MakeButton("sentaku" + (i + 1) + "t", "sentakuT" + (i + 1) + "t", od.sentakuPanelt);
-            tt[i] = st[i].GetComponentInChildren();
+            tt[i] = st[i].ChildText();
         }
         (od.sentaku1, od.sentaku2, od.sentaku3, od.sentaku4, od.sentaku5) = (s[0], s[1], s[2], s[3], s[4]);
         (od.sentaku1t, od.sentaku2t, od.sentaku3t, od.sentaku4t, od.sentaku5t) = (st[0], st[1], st[2], st[3], st[4]);
@@ -122,7 +122,7 @@ public static class Host
 
     }
 
-    static Text GetComponentInChildren(this Component c) => c.transform.GetChild(0).GetComponent<Text>();
+    static Text ChildText(this Component c) => c.transform.GetChild(0).GetComponent<Text>();
 
     static void Parts()
     {
