@@ -206,7 +206,7 @@ public static class Host
         if (od.txtMe.text != "") sb.AppendLine("txtMe: " + od.txtMe.text);
         sb.AppendLine("on top: " + top.name + (od.cv.enabled ? "" : "  (canvas hidden)"));
         if (top.gameObject != main) Widgets(sb, top, "  ");
-        foreach (var go in new[] { od.haikei, od.haikeikuro, od.haikeikasane, od.seni.gameObject, od.box }.Concat(od.tatie))
+        foreach (var go in new[] { od.haikei, od.haikeikuro, od.haikeikasane, od.seni.gameObject, od.box, GameObject.Find("TextBox") }.Concat(od.tatie))
         {
             var img = go.GetComponent<Image>();
             sb.AppendLine($"  {go.name}: {(img.sprite == null ? "-" : img.sprite.name)} {img.color}");

@@ -24,7 +24,8 @@ public static class Program
             if (line.Trim() == "" || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             try { Host.Do(line); }
-            catch (ArgumentException e) { Console.WriteLine(e.Message); }
+            // As Unity's event system does, an exception from a handler is reported and the game goes on.
+            catch (Exception e) { Console.WriteLine(e.GetType().Name + ": " + e.Message); }
             if (line.Trim() == "quit") return 0;
             Console.WriteLine(Host.Screen());
         }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -113,10 +114,7 @@ public class ObjectDatas : Kyouyuu<ObjectDatas> {
 	void Start() {
 		// A click while letters are being typed shows the whole page at once.
 		hantei.onClick.AddListener(() => {
-			if (IsMesseging) {
-				IsMesseging = false;
-				uimesse.text = tmpMesse;
-			} else {
+			if (!MojiOwari()) {
 				ysp.Click();
 			}
 		});
@@ -132,14 +130,15 @@ public class ObjectDatas : Kyouyuu<ObjectDatas> {
 				Sentaku(no, sentakuPanelt);
 			});
 		}
+		// The text is stored as typed, not read as a script line.
 		fieInput.onEndEdit.AddListener((str) => {
-			yshen.setHen("＄" + strInput + "＝" + str);
+			hen[strInput] = str;
 			Modoru(inputPanel);
 		});
-		btnC.onClick.AddListener(() => {
+		btnC.onClick.AddListener(() => Tsuzuku(() => {
 			ysp.ysm.Meirei("＃じゃんぷ＝" + strCustomBtn);
 			ysp.Click();
-		});
+		}));
 		uiDebug.onEndEdit.AddListener((str) => ysp.DebugSC());
 		btnMenue.onClick.AddListener(() => {
 			menuePanel.GetComponent<RectTransform>().SetAsLastSibling();
@@ -164,7 +163,37 @@ public class ObjectDatas : Kyouyuu<ObjectDatas> {
 		panel.GetComponent<RectTransform>().SetAsFirstSibling();
 		isSentaku = false;
 		EventSystem.current.SetSelectedGameObject(hantei.gameObject);
-		ysp.Click();
+		Tsuzuku(ysp.Click);
+	}
+
+	/// <summary>
+	/// Ends a letter-by-letter run and shows the whole page; false when none was running.
+	/// </summary>
+	bool MojiOwari() {
+		if (!IsMesseging) {
+			return false;
+		}
+		IsMesseging = false;
+		uimesse.text = tmpMesse;
+		return true;
+	}
+
+	/// <summary>
+	/// Goes on once the typing has ended. An ended run stops when it wakes, within one letter's
+	/// delay, so a new run must not start before then.
+	/// </summary>
+	void Tsuzuku(System.Action next) {
+		if (MojiOwari()) {
+			StartCoroutine(Ato(next));
+		} else {
+			next();
+		}
+	}
+
+	IEnumerator Ato(System.Action next) {
+		yield return new WaitForSeconds(ftype);
+		yield return null;
+		next();
 	}
 
 	void SaveLoad(bool save) {

@@ -286,6 +286,7 @@ namespace UnityEngine
         public static bool TryParseHtmlString(string html, out Color color)
         {
             color = Color.black;
+            if (html != null && Names.TryGetValue(html, out string named)) html = named;
             if (html == null || !html.StartsWith("#")) return false;
             string h = html.Substring(1);
             if (h.Length == 3 || h.Length == 4) h = string.Concat(h.Select(c => new string(c, 2)));
@@ -294,6 +295,16 @@ namespace UnityEngine
             color = new Color((v >> 24) / 255f, ((v >> 16) & 0xFF) / 255f, ((v >> 8) & 0xFF) / 255f, (v & 0xFF) / 255f);
             return true;
         }
+        // The colour names that Unity also accepts, with its values.
+        static readonly Dictionary<string, string> Names = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["red"] = "#FF0000", ["cyan"] = "#00FFFF", ["blue"] = "#0000FF", ["darkblue"] = "#0000A0",
+            ["lightblue"] = "#ADD8E6", ["purple"] = "#800080", ["yellow"] = "#FFFF00", ["lime"] = "#00FF00",
+            ["fuchsia"] = "#FF00FF", ["white"] = "#FFFFFF", ["silver"] = "#C0C0C0", ["grey"] = "#808080",
+            ["black"] = "#000000", ["orange"] = "#FFA500", ["brown"] = "#A52A2A", ["maroon"] = "#800000",
+            ["green"] = "#008000", ["olive"] = "#808000", ["navy"] = "#000080", ["teal"] = "#008080",
+            ["aqua"] = "#00FFFF", ["magenta"] = "#FF00FF",
+        };
         public static string ToHtmlStringRGB(Color c) => $"{Byte(c.r):X2}{Byte(c.g):X2}{Byte(c.b):X2}";
         static int Byte(float f) => (int)Math.Round(Math.Clamp(f, 0f, 1f) * 255);
     }

@@ -33,10 +33,12 @@ public class ChoiceTests
     [Fact]
     public void InputSetsTheVariable()
     {
-        Novel("＃にゅうりょく＝なまえ\nいれてね\nこんにちは＠なまえさん\n＃にゅうりょく＝なまえ\nもういちど\nまた＠なまえさん\n");
+        Novel("＄てん＝5\n＃にゅうりょく＝なまえ\nなまえをいれてからおしてね\nこんにちは＠なまえさん\n＃にゅうりょく＝なまえ\nもういちど\nまた＠なまえさん\n");
         Assert.True(od.isSentaku);
-        Do("type fieInput たろう");
-        Assert.Equal("こんにちはたろうさん", Message);
+        Assert.True(od.IsMesseging);
+        Host.Do("type fieInput てん");
+        Do();
+        Assert.Equal("こんにちはてんさん", Message);
         Do("press hantei", "type fieInput");
         Assert.Equal("またさん", Message);
     }
@@ -56,9 +58,11 @@ public class ChoiceTests
     [Fact]
     public void CustomButtonJumpsAndHides()
     {
-        Novel("＃ぼたん＝おまけ\nぼたん\nおわり\n＃らべる＝おまけ\nおまけだよ\n＃ぼたんひひょうじ\nかくした\n");
+        Novel("＃ぼたん＝おまけ\nぼたんをおすとおまけのぎょうにとびます\nおわり\n＃らべる＝おまけ\nおまけだよ\n＃ぼたんひひょうじ\nかくした\n");
         Assert.True(od.btnC.gameObject.activeSelf);
-        Do("press btnC");
+        Assert.True(od.IsMesseging);
+        Host.Do("press btnC");
+        Do();
         Assert.Equal("おまけだよ", Message);
         Do("press hantei");
         Assert.False(od.btnC.gameObject.activeSelf);

@@ -58,11 +58,15 @@ public class SaveTests
     [Fact]
     public void LoadFromTitleAndClose()
     {
-        Novel("＃ろーど\nつづき\n");
+        Novel("＃ろーど\nつづき\n＃せーぶふか\nかくした\n＃せーぶかのう\nでた\n");
         Assert.Equal("savePanel", Top);
         Assert.Equal("Load", od.txtSLB.text);
         Do("press ButtonCC");
         Assert.Equal("つづき", Message);
+        Do("press hantei");
+        Assert.False(od.btnSave.gameObject.activeSelf || od.btnLoad.gameObject.activeSelf);
+        Do("press hantei");
+        Assert.True(od.btnSave.gameObject.activeSelf && od.btnLoad.gameObject.activeSelf);
     }
 
     [Fact]
@@ -73,5 +77,8 @@ public class SaveTests
         Novel("に\n", keepPrefs: true);
         Assert.Equal("1", Hen("kyou"));
         Assert.Equal(0.5f, od.ysoto.otoBGM.volume);
+        Do("quit");
+        Novel("さん\n", keepPrefs: true);
+        Assert.Equal("1", Hen("kyou"));
     }
 }

@@ -11,10 +11,10 @@ public static class Scene
     public static ObjectDatas od => ObjectDatas.Instance;
 
     /// <summary>A new working directory with the sample's pictures and sounds; keepPrefs keeps the
-    /// saved PlayerPrefs of the last one, as a new run of the same game.</summary>
+    /// saved prefs files of the last one, as a new run of the same game.</summary>
     public static void Folder(bool keepPrefs = false)
     {
-        string old = Directory.GetCurrentDirectory() + "/PlayerPrefs.json";
+        string old = Directory.GetCurrentDirectory();
         string dir = Path.Combine(Path.GetTempPath(), "ys-test-" + Guid.NewGuid().ToString("N"));
         string sample = Path.Combine(AppContext.BaseDirectory, "sample");
         foreach (string f in Directory.GetFiles(sample, "*", SearchOption.AllDirectories))
@@ -23,7 +23,8 @@ public static class Scene
             Directory.CreateDirectory(Path.GetDirectoryName(to));
             File.Copy(f, to);
         }
-        if (keepPrefs && File.Exists(old)) File.Copy(old, dir + "/PlayerPrefs.json");
+        foreach (string prefs in new[] { "/PlayerPrefs.json", "/PreviewLabsPlayerPrefs.json" })
+            if (keepPrefs && File.Exists(old + prefs)) File.Copy(old + prefs, dir + prefs);
         Directory.SetCurrentDirectory(dir);
     }
 

@@ -35,6 +35,7 @@ public class SceneScriptTests
         Assert.True(Sources[1].isPlaying);
         Host.Do("quit");
 
+        Scene.Folder(keepPrefs: true);
         Host.Build("namecall");
         Assert.Contains("field: たろう", Engine.GuiDrawn);
     }
