@@ -66,7 +66,7 @@ public class CodeTests : MonoBehaviour {
 	void Start3 () {
 		Transform pa = transform.Find ("PanelSentaku");
 		for (int i = 0; i < 5; i++) {
-			GameObject button = (GameObject)Resources.Load("ListButton");
+			GameObject button = (GameObject)Instantiate(Resources.Load("ListButton"));
 			button.transform.SetParent (pa ,false);
 			button.transform.Find ("Text").GetComponent<Text> ().text = i.ToString();
 

@@ -44,13 +44,13 @@ public static class Coms {
 		transform.localScale = vec;
 	}
 	public static void SetZRP( this Transform transform, float x) {
-		Vector3 vec = new Vector3(transform.localRotation.x, transform.localRotation.y ,transform.localRotation.z+x);
+		Vector3 vec = new Vector3(0, 0, x);
 		// Rotate is relative, so every call turns the transform further instead of setting an
 		// angle.
 		transform.Rotate (vec);
 	}
 	public static void SetYRP( this Transform transform, float x) {
-		Vector3 vec = new Vector3(transform.localRotation.x, transform.localRotation.y+x ,transform.localRotation.z);
+		Vector3 vec = new Vector3(0, x, 0);
 		transform.Rotate (vec);
 	}
 
@@ -123,11 +123,11 @@ public static class Coms {
 		transform.sizeDelta = size;
 	}
 	public static void SetX( this RectTransform transform, float x ) {
-		Vector2 pos = new Vector2 ( x, transform.position.y);
+		Vector2 pos = new Vector2 ( x, transform.localPosition.y);
 		transform.localPosition = pos;
 	}
 	public static void SetY( this RectTransform transform, float y ) {
-		Vector2 pos = new Vector2 ( transform.position.x, y);
+		Vector2 pos = new Vector2 ( transform.localPosition.x, y);
 		transform.localPosition = pos;
 	}
 	public static void SetXY( this RectTransform transform, float x ,float y ) {

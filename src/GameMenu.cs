@@ -14,7 +14,7 @@ public class GameMenu : MonoBehaviour {
 	float sh;
 	float sw;
 	SousaFile sf;
-	string namae = "";
+	string namae = null;
 	string bangou = "";
 	bool syokai =true;
 	string[,] namelist;
@@ -91,8 +91,8 @@ public class GameMenu : MonoBehaviour {
 		
 		//実行ボタン
 		if (GUI.Button (getIti (sw, sh , pad, pad, kosuu, 3 , 1), "名前を呼ぶ")) {
-			// Lookup runs only when the text differs from the last found name, so repeat presses
-			// replay the loaded clip.
+			// Lookup runs only when the text differs from the last found name (null until one is
+			// found), so repeat presses replay the loaded clip.
 			if (!text.Equals (namae)) {
 				bangou = sf.lookup (text, namelist, 0, 1);
 				// An empty result means no clip for this name, so the label asks again and nothing
@@ -126,10 +126,10 @@ public class GameMenu : MonoBehaviour {
 		}
 		if (GUI.Button (getIti (sw, sh , pad, pad, kosuu, 5 , 1), strsai)) {
 
-			// Stopping only clears isjidou; a pending Invoke still fires, but its isjidou check
-			// ends the chain.
+			// Stopping clears isjidou and cancels the pending Invoke, so a new start runs one chain.
 			if (isjidou) {
 				isjidou = false;
+				CancelInvoke ();
 			} else {
 				jidousaisei ();
 			}

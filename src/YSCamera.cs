@@ -74,10 +74,13 @@ public class YSCamera : MonoBehaviour {
     }
 
     public void HaikeiScal() {//背景を拡大縮小ドラッグで移動
-        // Scroll change is scaled by frame time and 20. The value has no lower bound, so scrolling
-        // far down gives zero or a negative scale.
+        // Scroll change is scaled by frame time and 20. The scale stays at 0.1 or more, so the
+        // background never vanishes or flips.
         float defScrol = Input.mouseScrollDelta.y * Time.deltaTime * 20.0f;
         fsize += defScrol;
+        if (fsize < 0.1f) {
+            fsize = 0.1f;
+        }
 
         Vector3 newScale = new Vector3(fsize, fsize, 1);
         od.haikei.transform.localScale = newScale;

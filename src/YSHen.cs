@@ -86,20 +86,22 @@ public class YSHen{
     //計算
     void MojiKeisan(string in1, string in2, int opi) {
         int num1 = 0;
-        // If in2 is a variable but either value is not numeric, num1 stays 0 and num2 stays -1, so
-        // "＋" stores -1. int.Parse throws when in2 is numeric but the current value is not.
         int num2 = -1;
         int num3 = -1;
 
         if (od.yshen.isHen(in1)) {
             if (od.yshen.isHen(in2) || Coms.IsNumber(in2)) {
-                if (Coms.IsNumber(in2)) {
+                if (Coms.IsNumber(in2) && Coms.IsNumber(od.hen[in1])) {
                     num1 = int.Parse(od.hen[in1]);
                     num2 = int.Parse(in2);
 
                 } else if (Coms.IsNumber(od.hen[in1]) && Coms.IsNumber(od.hen[in2])) {
                     num1 = int.Parse(od.hen[in1]);
                     num2 = int.Parse(od.hen[in2]);
+                } else {
+                    // A value that is not a number is reported and the variable is left as it is.
+                    od.uiDebug.text = od.line + ":変数が数値ではありません";
+                    return;
                 }
 
                 switch (opi) {
@@ -387,8 +389,8 @@ public class YSHen{
         public int counter;
 
         /// <summary>
-        /// Fills 1..n, then swaps each slot with a random one. GetShulle then hands them out in
-        /// order and gives 0 when they run out.
+        /// Fills 1..n, then swaps each slot with a random one at or after it. GetShulle then hands
+        /// them out in order and gives 0 when they run out.
         /// </summary>
         public void iniShuffle(int inint) {
             reint = new int[inint];
@@ -400,7 +402,7 @@ public class YSHen{
             int buff = 0, buff2 = 0;
             for (int i = 0; i < inint; i++) {
                 buff = reint[i];
-                buff2 = UnityEngine.Random.Range(0, inint);
+                buff2 = UnityEngine.Random.Range(i, inint);
                 reint[i] = reint[buff2];
                 reint[buff2] = buff;
             }

@@ -231,9 +231,8 @@ public class YSOto
             if (!od.isNaibu)
             {
                 var Url = Directory.GetCurrentDirectory();
-                // The "3" branch of this overload sets a movie URL for external files but does not
-                // start playback there.
                 od.vp.url = Url + od.moviePass + "/" + name;
+                od.vp.Play();
             }
             else
             {

@@ -190,7 +190,7 @@ public class YSPasa
                 }
                 else//NOTFIND
                 {
-                    od.uiDebug.text = od.uiDebug.text + od.line + (strs2 == null ? null : strs2.ToString()) + ".NOT FIND PNG";
+                    od.uiDebug.text = od.uiDebug.text + od.line + strs2[0] + ".NOT FIND PNG";
                     od.uimesse.text = strs[i];
                 }
             }

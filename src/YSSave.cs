@@ -43,7 +43,7 @@ public class YSSave : MonoBehaviour
     {
         saveIndex = index;
     }
-    private void SaveJikkou(int index)
+    private bool SaveJikkou(int index)
     {
         // The message box text is saved so a choice screen can show it again after loading.
         od.saveMeirei[od.M_BOX_TEXT] = od.uimesse.text;
@@ -108,10 +108,12 @@ public class YSSave : MonoBehaviour
             ysd.intFlgList = od.intFlgList;
 
             Save(ysd, index);
+            return true;
         }
         catch
         {
             Debug.Log("セーブ失敗");
+            return false;
         }
     }
     private void LoadJikkou(int index)
@@ -305,7 +307,11 @@ public class YSSave : MonoBehaviour
                     od.txtSLT.text = "Please select a slot!";
                     return;
                 }
-                SaveJikkou(saveIndex);
+                if (!SaveJikkou(saveIndex))
+                {
+                    od.txtSLT.text = "Save failed";
+                    return;
+                }
                 var now = DateTime.Now;
                 // The slot label and henDateVal get the same time string.
                 txtSL[saveIndex].text = now.ToString("yyyy/MM/dd HH:mm:ss");
@@ -326,6 +332,12 @@ public class YSSave : MonoBehaviour
                 if (saveIndex == -1)
                 {
                     od.txtSLT.text = "Please select a slot!";
+                    return;
+                }
+                // An empty slot is reported before anything is reset.
+                if (Load(saveIndex) == null)
+                {
+                    od.txtSLT.text = "No Data";
                     return;
                 }
 

@@ -43,6 +43,7 @@ public class YSTatie
 	private float fmabataki;
 	private bool isMabataki = false;
 	private Coroutine routine;
+	private Coroutine routineKasane;
 	private int intKasane;
 	/// <summary>
 	/// Step for each overlay fade tick. Ninety ticks reach about 1.0 (90 × 0.011111 ≈ 0.99999).
@@ -288,13 +289,15 @@ public class YSTatie
 						{
 							break;
 						}
-						// Position 0 means not on screen. Tatie advances tcounter, so the stored
-						// position is the 1-based slot just filled.
+						// Position 0 means not on screen. Tatie advances tcounter when the picture
+						// loads, so the stored position is the 1-based slot just filled.
 						if (od.cg[i].postion == 0)		//立ち絵画面に誰もいない場合
 						{
-							Tatie(od.cg[i].pass);					//一番左の立ち絵になる
-							od.cg[i].postion = tcounter;			//今立っている場所を登録する
-							setParaTatie(od.cg[i], od.tatie[tcounter - 1], tcounter);
+							if (Tatie(od.cg[i].pass))					//一番左の立ち絵になる
+							{
+								od.cg[i].postion = tcounter;			//今立っている場所を登録する
+								setParaTatie(od.cg[i], od.tatie[tcounter - 1], tcounter);
+							}
 						}
 						else
 						{
@@ -338,6 +341,7 @@ public class YSTatie
 			Texture2D texture = od.sf.readOutImage("/" + od.imagePass + "/" + pass + od.taciKakucho, od.isNaibu);
 			img[x - 1].sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 			img[x - 1].color = act;
+			od.imgpass[x - 1] = pass;
 		}
 		catch
 		{
@@ -387,7 +391,7 @@ public class YSTatie
 		}
 
 	}
-	private void Tatie(string pass)             //立ち絵表示
+	private bool Tatie(string pass)             //立ち絵表示
 	{
 		// When every slot is taken, the screen is cleared and filling starts again at number.
 		// Otherwise earlier portraits are dimmed.
@@ -407,10 +411,12 @@ public class YSTatie
 			img[tcounter].sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
 			img[tcounter].color = act;
 			tcounter++;
+			return true;
 		}
 		catch
 		{
 			od.uiDebug.text = od.line.ToString() + pass + "：立ち絵画像がありません。";
+			return false;
 		}
 	}
 	private void Haikei(string pass)				//背景画像表示
@@ -441,13 +447,20 @@ public class YSTatie
 	private void Ibento(string pass)
 	{
 		Debug.Log("Ibento");
-		Texture2D texture = od.sf.readOutImage("/" + od.imagePass + "/" + pass + od.ibeKakucho, od.isNaibu);
-		imgh.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-		// An event still replaces the background, hides the portraits and the box, and blocks
-		// portrait display until ％えんど.
-		AllTouka();
-		imgb.color = touka;
-		isEvent = true;
+		try
+		{
+			Texture2D texture = od.sf.readOutImage("/" + od.imagePass + "/" + pass + od.ibeKakucho, od.isNaibu);
+			imgh.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+			// An event still replaces the background, hides the portraits and the box, and blocks
+			// portrait display until ％えんど.
+			AllTouka();
+			imgb.color = touka;
+			isEvent = true;
+		}
+		catch
+		{
+			od.uiDebug.text = od.line.ToString() + pass + "：イベント画像がありません。";
+		}
 	}
 	private void end()
 	{
@@ -539,6 +552,7 @@ public class YSTatie
 		else
 		{
 			number = 0;
+			tcounter = 0;
 			AllTouka();
 		}
 	}
@@ -620,8 +634,13 @@ public class YSTatie
 		{
 			od.uiDebug.text += od.line.ToString() + pass + "：かさね画像がありません。";
 		}
-		// The fade loop starts even when the picture failed to load.
-		od.StartCoroutine(LoopKsane());
+		// The fade loop starts even when the picture failed to load. A running one is stopped first,
+		// so only one loop drives the fade.
+		if (routineKasane != null)
+		{
+			od.StopCoroutine(routineKasane);
+		}
+		routineKasane = od.StartCoroutine(LoopKsane());
 	}
 	private IEnumerator LoopKsane()
 	{

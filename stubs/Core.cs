@@ -37,6 +37,20 @@ namespace UnityEngine
             if (obj != null) obj.destroyed = true;
         }
         public static void DontDestroyOnLoad(Object target) { }
+        // A copy of a GameObject with its components (their fields copied as they stand) and children.
+        public static Object Instantiate(Object original) => Copy((GameObject)original, original.name + "(Clone)");
+        static GameObject Copy(GameObject from, string name)
+        {
+            var go = new GameObject(name);
+            foreach (var c in from.components.Where(c => !(c is Transform)))
+            {
+                var copy = (Component)c.MemberwiseClone();
+                copy.gameObject = go;
+                go.components.Add(copy);
+            }
+            foreach (Transform child in from.transform) Copy(child.gameObject, child.name).transform.SetParent(go.transform);
+            return go;
+        }
     }
 
     public class Component : Object
@@ -60,6 +74,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time);
+        public void CancelInvoke() => Engine.CancelInvoke(this);
     }
 
     public class GameObject : Object

@@ -68,6 +68,9 @@ public class ComsTests
         r.SetTakasa(5);
         r.SetHaba(6);
         Assert.Equal(new Vector2(6, 5), r.sizeDelta);
+        t.SetZRP(30);
+        t.SetZRP(30);
+        Assert.Equal(0.5f, t.localRotation.z, 4);
     }
 
     [Fact]

@@ -53,4 +53,23 @@ public class PictureTests
         Do("press hantei");
         Assert.Equal("room", Pic(od.haikeikuro));
     }
+
+    [Fact]
+    public void MissingPicturesAndSlotChanges()
+    {
+        Novel("％％ken＝nai\n％たいぷ＝1\n％％えんど\n％％taro＝taro\n％たいぷ＝1\n％％えんど\nken「やあ」\n" +
+              "％もーど＝2\ntaro「に」\n％もーど＝1\ntaro「いち」\n％taro＝hana\nかわった\n％いべんと＝nai\nいべんと\n");
+        Do();
+        Assert.Equal("ken「やあ」", Message);
+        Do("press hantei");
+        Assert.Equal("taro", Pic(od.tatie[1]));
+        Do("press hantei");
+        Assert.Equal("taro", Pic(od.tatie[0]));
+        Do("press hantei");
+        Assert.Equal("hana", Pic(od.tatie[0]));
+        Assert.Equal("hana", od.imgpass[0]);
+        Do("press hantei");
+        Assert.Equal("いべんと", Message);
+        Assert.Contains("nai：イベント画像がありません。", od.uiDebug.text);
+    }
 }

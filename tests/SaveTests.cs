@@ -36,7 +36,12 @@ public class SaveTests
         Novel(Script);
         Do("press hantei", "press btnSave", "press ButtonTT");
         Assert.Equal("Please select a slot!", od.txtSLT.text);
+        System.IO.Directory.CreateDirectory("PlayerPrefs.json");
         Do("press Save3", "press ButtonTT");
+        Assert.Equal("Save failed", od.txtSLT.text);
+        Assert.Equal("No Data", Label(3));
+        System.IO.Directory.Delete("PlayerPrefs.json");
+        Do("press ButtonTT");
         Assert.Matches(@"^\d{4}/\d\d/\d\d \d\d:\d\d:\d\d$", Label(3));
         Assert.Equal("MainPanel", Top);
         Do("press hantei");
@@ -46,6 +51,9 @@ public class SaveTests
         Novel(Script, keepPrefs: true);
         Do("press btnLoad");
         Assert.Equal("Load List", od.txtSLT.text);
+        Do("press Save2", "press ButtonTT");
+        Assert.Equal("No Data", od.txtSLT.text);
+        Assert.Equal("1", Hen("x"));
         Do("press Save3", "press ButtonTT");
         Assert.Equal("taro「に」", Message);
         Assert.Equal("1", Hen("x"));

@@ -12,6 +12,8 @@ public class SceneScriptTests
         Scene.Folder();
         Host.Build("namecall");
         Assert.True(Sources[1].isPlaying);
+        Host.Do("gui 自働再生");
+        Assert.Contains("button: 自働再生", Engine.GuiDrawn);
         Host.Do("guitype じろう");
         Host.Do("gui 名前を呼ぶ");
         Assert.Contains("label: 名前の音声が見つかりませんでした。下の名前をひらがなで入力してください。", Engine.GuiDrawn);
@@ -20,15 +22,23 @@ public class SceneScriptTests
         Host.Do("gui 名前を呼ぶ");
         Assert.Equal("taro", Sources[0].clip.name);
         Assert.True(Sources[0].isPlaying);
-        Host.Do("gui セリフ再生");
-        Assert.StartsWith("serihu", Sources[2].clip.name);
         Host.Do("wait 0.6");
         Host.Do("gui 自働再生");
         Assert.Contains("button: 再生停止", Engine.GuiDrawn);
         Assert.True(Sources[0].isPlaying);
-        Host.Do("wait 1.5");
-        Assert.True(Sources[2].isPlaying);
+        // Stopped and started again before its first line (due 1.5 s after the start): only the
+        // new chain plays one.
+        Host.Do("wait 0.8");
         Host.Do("gui 再生停止");
+        Host.Do("gui 自働再生");
+        Host.Do("wait 0.6");
+        Assert.Null(Sources[2].clip);
+        Host.Do("wait 1");
+        Assert.NotNull(Sources[2].clip);
+        Host.Do("gui 再生停止");
+        Host.Do("wait 0.5");
+        Host.Do("gui セリフ再生");
+        Assert.True(Sources[2].isPlaying);
         Host.Do("gui BGM停止");
         Assert.False(Sources[1].isPlaying);
         Host.Do("gui BGM再生");

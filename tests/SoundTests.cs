@@ -32,6 +32,8 @@ public class SoundTests
         Do("wait 1", "mouse 0");
         Assert.True(od.cv.enabled);
         Assert.Equal("にかいめ", Message);
+        od.ysoto.OtoSaisei("3", "op.mp4");
+        Assert.True(od.vp.isPlaying);
     }
 
     [Fact]
